@@ -18,6 +18,8 @@ namespace Testes
 
         const string Tr = "--------------------------------------------------------------------------------\r\n";
         const string Cab = "Item CodBarra      Descricao                      Qtde   Preco Unit  Preco Total\r\n";
+        // Cada passo de Avanca(): LD(Environment.NewLine), a que LD junta o seu CR LF.
+        static readonly string Salto = Environment.NewLine + "\r\n";
         readonly Driver Impressora = new Driver { Porta = Path.GetTempFileName() };
 
         public IT_LXNFTests()
@@ -79,7 +81,7 @@ namespace Testes
             string Texto = Impresso();
             Assert.StartsWith("Loja\r\n" + Tr, Texto);
             string Fim = "\x1BW1            CUPOM CANCELADO             \x1BW0\r\n" + Tr +
-                         Linhas(Environment.NewLine + "\r\n", 24) + Linhas(" \r\n", 3) + Linhas(Environment.NewLine + "\r\n", 3);
+                         Linhas(Salto, 24) + Linhas(" \r\n", 3) + Linhas(Salto, 3);
             Assert.EndsWith("F\r\n" + Fim, Texto);
         }
 
@@ -98,7 +100,7 @@ namespace Testes
 
             // 30 linhas por formulario, mais tres linhas em branco ao fim de cada um.
             Assert.True(Impressora.Avanca());
-            Assert.Equal(Linhas(Environment.NewLine + "\r\n", 28) + Linhas(" \r\n", 3) + Linhas(Environment.NewLine + "\r\n", 3),
+            Assert.Equal(Linhas(Salto, 28) + Linhas(" \r\n", 3) + Linhas(Salto, 3),
                          Impresso());
         }
 
